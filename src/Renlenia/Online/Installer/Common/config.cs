@@ -43,9 +43,9 @@ namespace Renlenia.Online.Installer.Common
             {
                 if (IsRunInDemo)
                 {
-                    return WinFormsClientDownloadLink_Demo;
+                    return Environment.GetEnvironmentVariable("WINFORMS_CLIENT_DOWNLOAD_LINK_DEMO") ?? WinFormsClientDownloadLink_Demo;
                 }
-                return "https://www.example/static/exe/installer/RenleniaWindowsWinform_Full.exe";
+                return Environment.GetEnvironmentVariable("WINFORMS_CLIENT_DOWNLOAD_LINK") ?? "https://www.example/static/exe/installer/RenleniaWindowsWinform_Full.exe";
             }
         }
 
@@ -55,9 +55,9 @@ namespace Renlenia.Online.Installer.Common
             {
                 if (IsRunInDemo)
                 {
-                    return WpfClientDownloadLink_Demo;
+                    return Environment.GetEnvironmentVariable("WPF_CLIENT_DOWNLOAD_LINK_DEMO") ?? WpfClientDownloadLink_Demo;
                 }
-                return "https://www.example/static/exe/installer/RenleniaWindowsWPF_Full.exe";
+                return Environment.GetEnvironmentVariable("WPF_CLIENT_DOWNLOAD_LINK") ?? "https://www.example/static/exe/installer/RenleniaWindowsWPF_Full.exe";
             }
         }
 

@@ -69,7 +69,7 @@ namespace Renlenia.Online.Installer.Finder
             // This is assigned first so that every path that does not raise reports "no retry".
             // Only the 429 case changes it.
             needRetryAndWaiting = false;
-            if (!(WebRequest.Create(API_URL) is HttpWebRequest request))
+            if (!(WebRequest.Create(Environment.GetEnvironmentVariable("FINDER_API_URL") ?? API_URL) is HttpWebRequest request))
             {
                 throw new InvalidOperationException("Illegal WebRequest!");
             }
