@@ -7,7 +7,7 @@ namespace Renlenia.Online.Installer.Common
             var units = new[] { "B", "KB", "MB", "GB", "TB", "PB" };
             int i;
             // Stops at PB, so i never passes the last unit; larger sizes stay in PB.
-            for (i = 0; i < units.Length; size /= 1024, ++i)
+            for (i = 0; i < units.Length - 1; size /= 1024, ++i)
             {
                 if (!(size >= 1024)) break;
             }
