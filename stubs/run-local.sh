@@ -21,7 +21,7 @@ done
 mono "$root/stubs/Server/bin/Debug/net48/Server.exe" "$port" "$work" &
 server=$!
 trap 'kill $server 2>/dev/null; rm -rf "$work"' EXIT
-until (echo > "/dev/tcp/127.0.0.1/$port") 2>/dev/null; do sleep 0.2; done
+until (echo > "/dev/tcp/127.0.0.1/$port") 2>/dev/null; do kill -0 $server; sleep 0.2; done
 
 export FINDER_API_URL="${FINDER_API_URL:-$url/v2/event/json}"
 export SENTRY_DSN="${SENTRY_DSN:-http://key@127.0.0.1:$port/5}"
