@@ -12,7 +12,7 @@ namespace Renlenia.Online.Installer.Common
                 if (!(size >= 1024)) break;
             }
             // For example, 1536 gives "1.5 KB".
-            return size.ToString("#.#") + " " + units[i];
+            return size.ToString("0.#") + " " + units[i];
         }
     }
 
