@@ -163,7 +163,7 @@ namespace App
             }
         }
 
-        public static string LocalizedString13
+        public static string NetworkingRequired
         {
             get
             {

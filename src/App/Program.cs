@@ -41,7 +41,7 @@ namespace App
                 {
                     logger.Error("Download failed: " + link, e);
                     FinderSender.SendEventAsync(new FinderEvent("download_fail"));
-                    Console.WriteLine(LocalizedStrings.LocalizedString13);
+                    Console.WriteLine(LocalizedStrings.NetworkingRequired);
                     return 1;
                 }
                 logger.Info("Downloaded " + link + " to " + path);
