@@ -23,9 +23,9 @@ namespace Renlenia.Online.Installer.Finder
 
         private static readonly log4net.ILog logger = log4net.LogManager.GetLogger(typeof(FinderSender));
 
-        private static string uid = string.Empty;
+        private static string smBiosUuid = string.Empty;
 
-        private static string uuid = string.Empty;
+        private static string userUniqueId = string.Empty;
 
         private static FinderHeader header = null;
         private const string Win32_ComputerSystemProduct = "Win32_ComputerSystemProduct";
@@ -51,8 +51,8 @@ namespace Renlenia.Online.Installer.Finder
 
                 // Only a throttled (429) answer causes a resend. The event is sent again in the
                 // same call. Every other failure returns false and the event is dropped.
-                var needRetry = SendFinderMessage(msg, out var needRetryAndWaiting);
-                if (!needRetry && needRetryAndWaiting)
+                var sent = SendFinderMessage(msg, out var needRetryAndWaiting);
+                if (!sent && needRetryAndWaiting)
                 {
                     SendEventAsync(finderEvent);
                 }
@@ -212,30 +212,30 @@ namespace Renlenia.Online.Installer.Finder
                 // The id is resolved once per process in this priority order: campaign id, SMBIOS
                 // UUID, then the registry-stored id. An empty result is not treated as cached, so
                 // the lookup runs again on the next call.
-                if (!string.IsNullOrEmpty(uuid))
+                if (!string.IsNullOrEmpty(userUniqueId))
                 {
-                    return uuid;
+                    return userUniqueId;
                 }
 
                 // 先使用 campaign id 中的 uid 中的 uuid
                 var uidFromCampaign = Installer.Common.Config.WebCampaign?.ID;
                 if (!string.IsNullOrEmpty(uidFromCampaign))
                 {
-                    uuid = uidFromCampaign;
-                    return uuid;
+                    userUniqueId = uidFromCampaign;
+                    return userUniqueId;
                 }
 
                 var uidFromSmBios = GetSmBiosUuid();
                 if (!string.IsNullOrEmpty(uidFromSmBios))
                 {
-                    uuid = uidFromSmBios;
+                    userUniqueId = uidFromSmBios;
                     return uidFromSmBios;
                 }
 
                 // This can be empty if the registry access fails. In that case the message goes
                 // out with an empty user id, and the next call tries again.
-                uuid = GetUserUniqueId();
-                return uuid;
+                userUniqueId = GetUserUniqueId();
+                return userUniqueId;
             }
         }
 
@@ -246,9 +246,9 @@ namespace Renlenia.Online.Installer.Finder
 
                 // This is a separate cache for the hardware UUID, so repeated calls skip the WMI
                 // query once a value has been found.
-                if (!string.IsNullOrEmpty(uid))
+                if (!string.IsNullOrEmpty(smBiosUuid))
                 {
-                    return uid;
+                    return smBiosUuid;
                 }
                 using (ManagementClass c = new ManagementClass(Win32_ComputerSystemProduct))
                 {
@@ -261,8 +261,8 @@ namespace Renlenia.Online.Installer.Finder
                             var u = o[UUID] as string;
                             if (u != null && !string.IsNullOrEmpty(u))
                             {
-                                uid = u;
-                                return uid;
+                                smBiosUuid = u;
+                                return smBiosUuid;
                             }
                         }
                     }
