@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using System.Text;
 using log4net;
@@ -20,7 +19,7 @@ namespace App
         {
             var fileAppender = CreateFileAppender(logFile);
             var appender = CreateSentryAppender(sentryDsn);
-            ICollection appenders = BasicConfigurator.Configure(new IAppender[] { fileAppender, appender});
+            BasicConfigurator.Configure(new IAppender[] { fileAppender, appender});
 
             var hierarchy = (Hierarchy) LogManager.GetRepository();
             // Debug events are dropped here before either appender sees them.

@@ -259,7 +259,7 @@ namespace Renlenia.Online.Installer.Finder
                             // The "as" cast yields null when the property is absent or not a
                             // string. Such instances are skipped and the next one is tried.
                             var u = o[UUID] as string;
-                            if (u != null && !string.IsNullOrEmpty(u))
+                            if (!string.IsNullOrEmpty(u))
                             {
                                 smBiosUuid = u;
                                 return smBiosUuid;
